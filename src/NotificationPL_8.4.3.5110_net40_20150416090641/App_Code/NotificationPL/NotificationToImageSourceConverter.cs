@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Windows.Data;
-using VAIOCareToolkit.APIs.UserInterface;
 
 namespace NotificationPL.Control
 {
