@@ -84,7 +84,7 @@ namespace NotificationPL.Toast
                     {
                         XmlDocument document = new XmlDocument();
                         document.XmlResolver = null;
-                        document.Load(fileName);
+                        document.LoadXml(System.IO.File.ReadAllText(fileName));
 
                         XmlNode root = document.SelectSingleNode("root");
 
@@ -147,7 +147,7 @@ namespace NotificationPL.Toast
                     {
 
                         string strRead = string.Empty;
-                        using (XmlReader xmlReader = XmlReader.Create(fileName))
+                        using (XmlReader xmlReader = XmlReader.Create(new System.IO.StringReader(System.IO.File.ReadAllText(fileName))))
                         {
                             while (xmlReader.Read())
                             {
