@@ -206,16 +206,9 @@ namespace NotificationPL.Toast
 
         private bool IsToastAppRunning()
         {
-            bool isExsit = false;
+            System.Diagnostics.Process[] processes = System.Diagnostics.Process.GetProcessesByName(DISPLAY_TOAST_APP_NAME);
 
-            System.Diagnostics.Process[] poc = System.Diagnostics.Process.GetProcessesByName(DISPLAY_TOAST_APP_NAME);
-            
-            if (poc.Length > 1)
-            {
-                isExsit = true;
-            }
-
-            return isExsit;
+            return processes.Length > 1;
         }
 
         private void DeleteFileForError(string fileName)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text;
 using System.Diagnostics;
 using VAIOCareToolkit.ModuleEnvironmentController;
 using VAIOCareToolkit.KnownPath;
@@ -100,8 +99,7 @@ namespace NotificationPL.Toast
                 }
                 else
                 {
-                    convertAction = "-";
-                    convertAction += action;
+                    convertAction = "-" + action;
                 }
             }
 
@@ -109,17 +107,14 @@ namespace NotificationPL.Toast
             {
                 if (!string.IsNullOrEmpty(issueId))
                 {
-                    StringBuilder strParam = new StringBuilder(";");
-                    strParam.Append(issueId);
-                    convertAction += strParam.ToString();
+                    convertAction += ";" + issueId;
                 }
 
             }
 
             if (convertAction.Equals("-hwhelp") && string.IsNullOrEmpty(issueId))
             {
-                StringBuilder strParam = new StringBuilder(";");
-                convertAction += strParam.ToString();
+                convertAction += ";";
             }
 
             return convertAction;
@@ -131,7 +126,7 @@ namespace NotificationPL.Toast
             string rootDir = knownPathManager.GetKnownPath(KnownPathManager.PathEnum.ProgramFiles);
             string toastDir = rootDir + WORK_DERECTORY;
             string toastPath = System.IO.Path.Combine(toastDir, DISPLAY_TOAST_APP_NAME);
-            if (File.Exists(toastPath) == true)
+            if (File.Exists(toastPath))
             {
                 LaunchTargetProcess(DISPLAY_TOAST_APP_NAME, toastDir, "", false);
             }
