@@ -14,7 +14,7 @@ namespace NotificationPL
 
         public void ConfigureLocalization()
         {
-            // ne koristi se
+            // not used
         }
 
         public bool IsInitialized

@@ -10,7 +10,7 @@ namespace NotificationPL.Control
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             uint buttons = (uint)value;
-            bool toggle = !(System.Convert.ToInt32(parameter as string) == 0);
+            bool toggle = System.Convert.ToInt32(parameter as string) != 0;
 
             if (toggle)
                 return (buttons == 0) ? Visibility.Visible : Visibility.Collapsed;
